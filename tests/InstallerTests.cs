@@ -50,16 +50,16 @@ public class InstallerTests
     [Fact]
     public void NoInstallDirLogsAnErrorAndInstallsNothing()
     {
-        Run(true);
+        Assert.ThrowsAny<Exception>(() => Run(true));
         AssertErrorLogged();
         Assert.False(File.Exists(App));
     }
 
     [Fact]
-    public void NoLauncherLogsAnErrorAndUninstallReturns()
+    public void NoLauncherLogsAnErrorAndFailsInstallAndUninstall()
     {
-        Install(false);
+        Assert.ThrowsAny<Exception>(() => Install(false));
         AssertErrorLogged();
-        Run(false, "/u");
+        Assert.ThrowsAny<Exception>(() => Run(false, "/u"));
     }
 }

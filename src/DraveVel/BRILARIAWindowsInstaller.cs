@@ -64,7 +64,7 @@ namespace DraveVel
             catch (Exception e)
             {
                 log.WriteEntry(e.Message, System.Diagnostics.EventLogEntryType.Error);
-                return;
+                throw;
             }
         }
 
@@ -81,7 +81,7 @@ namespace DraveVel
                 // null.
                 if (log != null)
                     log.WriteEntry(e.Message, System.Diagnostics.EventLogEntryType.Error);
-                return;
+                throw;
             }
         }
 
