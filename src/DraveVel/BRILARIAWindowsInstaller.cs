@@ -40,7 +40,7 @@ namespace DraveVel
             // supplies.
             if (!EventLog.SourceExists("MivaLinNotes"))
                 EventLog.CreateEventSource(@"MivaLinNotes",@"Application");
-            log = new System.Diagnostics.EventLog { Source = @"MivaLinNotes" };
+            log = new EventLog { Source = @"MivaLinNotes" };
 
             Install();
             base.OnAfterInstall(savedState);
@@ -63,7 +63,7 @@ namespace DraveVel
             }
             catch (Exception e)
             {
-                log.WriteEntry(e.Message, System.Diagnostics.EventLogEntryType.Error);
+                log.WriteEntry(e.Message, EventLogEntryType.Error);
                 throw;
             }
         }
@@ -80,14 +80,14 @@ namespace DraveVel
                 // On uninstall OnAfterInstall has not run in this instance, so log can still be
                 // null.
                 if (log != null)
-                    log.WriteEntry(e.Message, System.Diagnostics.EventLogEntryType.Error);
+                    log.WriteEntry(e.Message, EventLogEntryType.Error);
                 throw;
             }
         }
 
         private void StartProcess(string args)
         {
-            var info = new System.Diagnostics.ProcessStartInfo()
+            var info = new ProcessStartInfo()
             {
                 CreateNoWindow = true,
                 UseShellExecute = false,
